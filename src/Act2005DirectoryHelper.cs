@@ -615,7 +615,7 @@ namespace Act2005DirectoryHelper
 						eOperator = OperatorEnum.Contains;
 						break;
 					case ConditionType.doesnotcontain:
-						eOperator = OperatorEnum.Contains;
+						eOperator = OperatorEnum.DoesNotContain;
 						break;
 					case ConditionType.isexactly:
 						eOperator = OperatorEnum.Equal;

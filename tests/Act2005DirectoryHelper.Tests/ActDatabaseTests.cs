@@ -128,4 +128,66 @@ public class ActDatabaseTests
 		ann.ID = Guid.NewGuid().ToString();
 		Assert.False(db.UpdateContact(ann));
 	}
+
+	static ActDatabase OpenFourCompanies(string name)
+	{
+		ActDatabase db = Open(name);
+		Create(db, "Ann", "Contoso");
+		Create(db, "Bob", "Contoso Ltd");
+		Create(db, "Carl", "Fabrikam");
+		Create(db, "Dora", "Northwind");
+		return db;
+	}
+
+	static ActFilter Where(string field, ConditionType condition, string value, LogicalOperatorType relation)
+	{
+		ActFilter filter = new ActFilter();
+		filter.Field = field;
+		filter.Condition = condition;
+		filter.Value = value;
+		filter.LogicalOperator = relation;
+		return filter;
+	}
+
+	// The first names in the list after the filter, walked as a caller would
+	static string Filter(ActDatabase db, params IActFilter[] filters)
+	{
+		db.SetFilter(filters);
+		string names = "";
+		for (IActContact contact = db.GetFirstContact(); contact != null; contact = db.GetNextContact())
+			names += contact.FirstName + " ";
+		return names.Trim();
+	}
+
+	[Fact]
+	public void EachConditionGivesTheContactsItShould()
+	{
+		ActDatabase db = OpenFourCompanies("Conditions");
+		Assert.Equal("Ann Bob", Filter(db, Where("COMPANYNAME", ConditionType.startswith, "con", LogicalOperatorType.End)));
+		Assert.Equal("Bob", Filter(db, Where("COMPANYNAME", ConditionType.endswith, "LTD", LogicalOperatorType.End)));
+		Assert.Equal("Dora", Filter(db, Where("COMPANYNAME", ConditionType.contains, "wind", LogicalOperatorType.End)));
+		Assert.Equal("Carl Dora", Filter(db, Where("COMPANYNAME", ConditionType.doesnotcontain, "contoso", LogicalOperatorType.End)));
+		Assert.Equal("Ann", Filter(db, Where("COMPANYNAME", ConditionType.isexactly, "contoso", LogicalOperatorType.End)));
+		Assert.Equal("Bob Carl Dora", Filter(db, Where("COMPANYNAME", ConditionType.isnot, "contoso", LogicalOperatorType.End)));
+	}
+
+	[Fact]
+	public void AndNeedsBothFiltersOrEither()
+	{
+		ActDatabase db = OpenFourCompanies("AndOr");
+		Assert.Equal("Bob", Filter(db, Where("FIRSTNAME", ConditionType.contains, "o", LogicalOperatorType.And),
+			Where("COMPANYNAME", ConditionType.contains, "contoso", LogicalOperatorType.End)));
+		Assert.Equal("Ann Bob Dora", Filter(db, Where("FIRSTNAME", ConditionType.contains, "o", LogicalOperatorType.Or),
+			Where("COMPANYNAME", ConditionType.contains, "contoso", LogicalOperatorType.End)));
+	}
+
+	[Fact]
+	public void EmptyFilterBringsEveryContactBack()
+	{
+		ActDatabase db = OpenFourCompanies("NoFilter");
+		Filter(db, Where("COMPANYNAME", ConditionType.isexactly, "Fabrikam", LogicalOperatorType.End));
+		Assert.Equal(1, db.GetContactCount());
+		Assert.Equal("Ann Bob Carl Dora", Filter(db));
+		Assert.Equal(4, db.GetContactCount());
+	}
 }
