@@ -7,7 +7,7 @@ class Program
 	static void Main()
 	{
 		IActDatabase db = new ActDatabase();
-		db.Open("Example", "Chris Huffman", "");
+		db.Open("Example", "Admin", "");
 
 		Create(db, "Ann", "Lee", "Contoso", "1 Main St");
 		Create(db, "Bob", "Ray", "Fabrikam", "9 Oak Ave");
