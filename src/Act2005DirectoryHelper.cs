@@ -660,6 +660,7 @@ namespace Act2005DirectoryHelper
 			newContact.ContactFields["MOBILE_PHONE"] = contact.TelephoneMobile;
 			newContact.ContactFields["PAGER_PHONE"] = contact.TelephonePager;
 			newContact.ContactFields["BUSINESS_PHONE"] = contact.TelephoneBusiness;
+			newContact.ContactFields["FAX_PHONE"] = contact.TelephoneFax;
 			newContact.ContactFields["BUSINESS_CITY"] = contact.BusinessCity;
 			newContact.ContactFields["BUSINESS_LINE1"] = contact.BusinessAddress;
 			newContact.ContactFields["BUSINESS_POSTALCODE"] = contact.BusinessPostalCode;
@@ -672,6 +673,7 @@ namespace Act2005DirectoryHelper
 			newContact.ContactFields["HOME_COUNTRYNAME"] = contact.HomeCountry;
 			newContact.ContactFields["COMPANYNAME"] = contact.Company;
 			newContact.ContactFields["DEPARTMENT"] = contact.Department;
+			newContact.ContactFields["JOBTITLE"] = contact.Title;
 			newContact.ContactFields["MANAGERUSERNAME"] = contact.Manager;
 			newContact.ContactFields["BUSINESS_EMAIL"] = contact.BusinessEmail;
 			newContact.ContactFields["PERSONAL_EMAIL"] = contact.HomeEmail;

@@ -93,12 +93,15 @@ public class ActDatabaseTests
 		contact.TelephoneMobile = "333";
 		contact.BusinessEmail = "ann@contoso.com";
 		contact.HomeEmail = "ann@home.net";
+		contact.TelephoneFax = "444";
+		contact.Title = "Buyer";
 
 		IActContact created = db.CreateContact(contact);
 		Assert.NotEqual(Guid.Empty, Guid.Parse(created.ID));
-		Assert.Equal(new string[] { "Ann", "Lee", "Ann Lee", "Contoso", "1 Main St", "Leeds", "2 Home Rd", "York", "111", "222", "333", "ann@contoso.com", "ann@home.net" },
+		Assert.Equal(new string[] { "Ann", "Lee", "Ann Lee", "Contoso", "1 Main St", "Leeds", "2 Home Rd", "York", "111", "222", "333", "ann@contoso.com", "ann@home.net", "444", "Buyer" },
 			new string[] { created.FirstName, created.LastName, created.FullName, created.Company, created.BusinessAddress, created.BusinessCity,
-				created.HomeAddress, created.HomeCity, created.TelephoneBusiness, created.TelephoneHome, created.TelephoneMobile, created.BusinessEmail, created.HomeEmail });
+				created.HomeAddress, created.HomeCity, created.TelephoneBusiness, created.TelephoneHome, created.TelephoneMobile, created.BusinessEmail, created.HomeEmail,
+				created.TelephoneFax, created.Title });
 	}
 
 	[Fact]
