@@ -663,11 +663,15 @@ namespace Act2005DirectoryHelper
 			newContact.ContactFields["FAX_PHONE"] = contact.TelephoneFax;
 			newContact.ContactFields["BUSINESS_CITY"] = contact.BusinessCity;
 			newContact.ContactFields["BUSINESS_LINE1"] = contact.BusinessAddress;
+			newContact.ContactFields["BUSINESS_LINE2"] = "";
+			newContact.ContactFields["BUSINESS_LINE3"] = "";
 			newContact.ContactFields["BUSINESS_POSTALCODE"] = contact.BusinessPostalCode;
 			newContact.ContactFields["BUSINESS_STATE"] = contact.BusinessProvinceState;
 			newContact.ContactFields["BUSINESS_COUNTRYNAME"] = contact.BusinessCountry;
 			newContact.ContactFields["HOME_CITY"] = contact.HomeCity;
 			newContact.ContactFields["HOME_LINE1"] = contact.HomeAddress;
+			newContact.ContactFields["HOME_LINE2"] = "";
+			newContact.ContactFields["HOME_LINE3"] = "";
 			newContact.ContactFields["HOME_POSTALCODE"] = contact.HomePostalCode;
 			newContact.ContactFields["HOME_STATE"] = contact.HomeProvinceState;
 			newContact.ContactFields["HOME_COUNTRYNAME"] = contact.HomeCountry;

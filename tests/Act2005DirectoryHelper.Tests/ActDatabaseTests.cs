@@ -130,6 +130,15 @@ public class ActDatabaseTests
 
 		ann.ID = Guid.NewGuid().ToString();
 		Assert.False(db.UpdateContact(ann));
+
+		// Lines joined on reading go back as one line, not repeated
+		Store("UpdateLines", "Bob", "BUSINESS_LINE1", "1 Main St", "BUSINESS_LINE3", "Suite 4", "HOME_LINE1", "2 Home Rd", "HOME_LINE2", "Flat 2");
+		db = Open("UpdateLines");
+		IActContact bob = db.GetFirstContact();
+		Assert.True(db.UpdateContact(bob));
+		read = db.GetContact(bob.ID);
+		Assert.Equal("1 Main St, Suite 4", read.BusinessAddress);
+		Assert.Equal("2 Home Rd, Flat 2", read.HomeAddress);
 	}
 
 	static ActDatabase OpenFourCompanies(string name)
