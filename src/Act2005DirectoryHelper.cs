@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using System.Reflection.Emit;
 using Act.Framework;
 using Act.Framework.Lookups;
 
