@@ -453,8 +453,8 @@ namespace Act2005DirectoryHelper
 
 		private ActContact GetContactInfo(Act.Framework.Contacts.Contact contact)
 		{
-			string OrigAddr = "";
-			string OrigAddr2 = "";
+			string AddrLine = "";
+			string JoinedAddr = "";
 			ActContact cInfo = new ActContact();
 
 			cInfo.ID = contact.ID.ToString();
@@ -478,29 +478,29 @@ namespace Act2005DirectoryHelper
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.BUSINESS_CITY");
 			cInfo.BusinessCity = GetValue(fieldDesc.GetValue(contact));
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.BUSINESS_LINE1");
-			OrigAddr = GetValue(fieldDesc.GetValue(contact));
-			if (OrigAddr.Length > 0)
-				OrigAddr2 += OrigAddr;
+			AddrLine = GetValue(fieldDesc.GetValue(contact));
+			if (AddrLine.Length > 0)
+				JoinedAddr += AddrLine;
 
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.BUSINESS_LINE2");
-			OrigAddr = GetValue(fieldDesc.GetValue(contact));
-			if (OrigAddr.Length > 0)
+			AddrLine = GetValue(fieldDesc.GetValue(contact));
+			if (AddrLine.Length > 0)
 			{
-				if (OrigAddr2.Length > 0)
-					OrigAddr2 += ", ";
-				OrigAddr2 += OrigAddr;
+				if (JoinedAddr.Length > 0)
+					JoinedAddr += ", ";
+				JoinedAddr += AddrLine;
 			}
 
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.BUSINESS_LINE3", true);
-			OrigAddr = GetValue(fieldDesc.GetValue(contact));
-			if (OrigAddr.Length > 0)
+			AddrLine = GetValue(fieldDesc.GetValue(contact));
+			if (AddrLine.Length > 0)
 			{
-				if (OrigAddr2.Length > 0)
-					OrigAddr2 += ", ";
-				OrigAddr2 += OrigAddr;
+				if (JoinedAddr.Length > 0)
+					JoinedAddr += ", ";
+				JoinedAddr += AddrLine;
 			}
 
-			cInfo.BusinessAddress = OrigAddr2;
+			cInfo.BusinessAddress = JoinedAddr;
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.BUSINESS_POSTALCODE", true);
 			cInfo.BusinessPostalCode = GetValue(fieldDesc.GetValue(contact));
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.BUSINESS_STATE", true);
@@ -512,31 +512,31 @@ namespace Act2005DirectoryHelper
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.HOME_CITY", true);
 			cInfo.HomeCity = GetValue(fieldDesc.GetValue(contact));
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.HOME_LINE1");
-			OrigAddr = GetValue(fieldDesc.GetValue(contact));
-			OrigAddr2 = "";
-			if (OrigAddr.Length > 0)
-				OrigAddr2 += OrigAddr;
+			AddrLine = GetValue(fieldDesc.GetValue(contact));
+			JoinedAddr = "";
+			if (AddrLine.Length > 0)
+				JoinedAddr += AddrLine;
 
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.HOME_LINE2");
-			OrigAddr = GetValue(fieldDesc.GetValue(contact));
-			if (OrigAddr.Length > 0)
+			AddrLine = GetValue(fieldDesc.GetValue(contact));
+			if (AddrLine.Length > 0)
 			{
-				if (OrigAddr2.Length > 0)
-					OrigAddr2 += ", ";
-				OrigAddr2 += OrigAddr;
+				if (JoinedAddr.Length > 0)
+					JoinedAddr += ", ";
+				JoinedAddr += AddrLine;
 			}
 
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.HOME_LINE3");
-			OrigAddr = GetValue(fieldDesc.GetValue(contact));
-			if (OrigAddr.Length > 0)
+			AddrLine = GetValue(fieldDesc.GetValue(contact));
+			if (AddrLine.Length > 0)
 			{
-				if (OrigAddr2.Length > 0)
-					OrigAddr2 += ", ";
-				OrigAddr2 += OrigAddr;
+				if (JoinedAddr.Length > 0)
+					JoinedAddr += ", ";
+				JoinedAddr += AddrLine;
 			}
 
 
-			cInfo.HomeAddress = OrigAddr2;
+			cInfo.HomeAddress = JoinedAddr;
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.HOME_POSTALCODE", true);
 			cInfo.HomePostalCode = GetValue(fieldDesc.GetValue(contact));
 			fieldDesc = act.Contacts.GetContactFieldDescriptor("TBL_CONTACT.HOME_STATE", true);
