@@ -569,10 +569,9 @@ namespace Act2005DirectoryHelper
 			if (cList.Count == 0)
 				return null;
 
-			Act.Framework.Contacts.Contact cItem = cList[0];
 			CurrentContactItem = 0;
 
-			return GetContactInfo(cItem);
+			return GetContactInfo(cList[0]);
 		}
 
 		public IActContact GetNextContact()
@@ -581,9 +580,8 @@ namespace Act2005DirectoryHelper
 				return null;
 
 			CurrentContactItem++;
-			Act.Framework.Contacts.Contact cItem = cList[CurrentContactItem];
 
-			return GetContactInfo(cItem); 
+			return GetContactInfo(cList[CurrentContactItem]);
 		}
 
 		public void SetFilter(IActFilter[] cFilter)
